@@ -18,6 +18,7 @@ computer.Awake();
 for (int i = 0; i < args.Length; i++)
 {
     string name = args[i];
+    int first = i;
     switch (name)
     {
         case "--vanilla":
@@ -45,7 +46,7 @@ for (int i = 0; i < args.Length; i++)
             return 1;
     }
     MonoBehaviour.RunFrame();
-    Console.WriteLine($"== {name}{(name is "slot" or "locale" or "mod" ? " " + args[i] : "")}");
+    Console.WriteLine($"== {string.Join(" ", args, first, i + 1 - first)}");
     Console.WriteLine($"tier {computer.GetCurrentTier()}, quota {computer.GetCurrentQuotaTarget()}, run {computer.GetRunSeconds()} s, "
         + $"attempts {computer._attemptsLeft}, upgrades open to tier {computer.OpenUpgradeTier}, "
         + $"demo ended {computer.DemoEnded}, game overs {computer.GameOvers}");
