@@ -43,7 +43,8 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public static int RoundToInt(float f) => (int)Math.Round(f);
+        // As the game's IL2CPP build on x86 converts: a value out of the int range gives int.MinValue.
+        public static int RoundToInt(float f) => Math.Abs(Math.Round(f)) < 2147483648.0 ? (int)Math.Round(f) : int.MinValue;
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);
         public static float Clamp01(float value) => Clamp(value, 0f, 1f);
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;

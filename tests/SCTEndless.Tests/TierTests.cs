@@ -106,6 +106,7 @@ namespace SCTEndless.Tests
         {
             ComputerManager computer = Game.Start(0);
             Assert.Equal((700, 1000, 5000), (Quotas.For(computer, 4), Quotas.For(computer, 5), Quotas.For(computer, 6)));
+            Assert.Equal(int.MaxValue, Quotas.For(computer, 40));
             var table = ComputerManager.TierQuotas;
             ComputerManager.TierQuotas = null;
             try
